@@ -1,0 +1,26 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+[ExecuteInEditMode]
+public class NGUIChildColor : MonoBehaviour {
+	[SerializeField]
+	private List<UI2DSprite> childs;
+
+	public void SetColor(float r, float g, float b, float a) {
+		SetColor(new Color(r, g, b, a));
+	}
+	/// <summary>
+	/// Null entries are skipped, so removed sprites do not break the tinting. With
+	/// ExecuteInEditMode this also runs in the editor.
+	/// </summary>
+	public void SetColor(Color color) {
+		if (childs == null) {
+			return;
+		}
+		for (int i = 0; i < childs.Count; i++) {
+			if(childs[i] != null) {
+				childs[i].color = color;
+			}
+		}
+	}
+}
