@@ -1,6 +1,7 @@
 using UnityEngine;
 using Malee;
 using EscapeSystem;
+using StageExtension;
 
 /// <summary>
 /// BG制御用テンプレート

@@ -22,6 +22,8 @@ public class Home : MonoBehaviour {
 	Animator bloom_anima;
 	[SerializeField]
 	UnityStandardAssets.ImageEffects.BloomOptimized bloom;
+	[SerializeField]
+	UIHome uihome;
 
 
 	bool istap;
@@ -32,6 +34,10 @@ public class Home : MonoBehaviour {
 	void Awake(){
 		//ブラックボード
 		BlackBord.SetBool("transit_home" , true);
+		//ホームUIのボタン
+		uihome.OnStartEvent += OnGameStart;
+		uihome.OnMailEvent += OnMail;
+		uihome.OnPolicyEvent += OpenPolicy;
 	}
 
 	IEnumerator Start(){

@@ -22,8 +22,8 @@ public class St3_FoodMachine : MonoBehaviour
 	//入力されたlevel_indexの一時保持
 	int lever_index;
 	/// <summary>
-	/// lever_index stays -1 only for a discarded swipe, and Update and Init index levers with it;
-	/// -1 would be out of range.
+	/// A discarded swipe keeps the last valid lever_index, since Update and Init index levers with
+	/// it.
 	/// </summary>
 	Vector3 leverpoint;
 	float starttime;
@@ -73,6 +73,7 @@ public class St3_FoodMachine : MonoBehaviour
 		// none and are dropped.
 		Vector3 dir = Vector3.Normalize(InputEventTrigger.BgTapPoint - leverpoint);
 
+		int last = lever_index;
 		lever_index = -1;
 
 		if(Vector3.Dot(dir, Vector3.up) >= 0.75f)
@@ -95,7 +96,10 @@ public class St3_FoodMachine : MonoBehaviour
 		// Returns without clearing istap, so a dropped swipe still blocks OnLever until a later
 		// release succeeds.
 		if(lever_index == -1)
+		{
+			lever_index = last;
 			return;
+		} //if
 
 		values.Add(lever_index);
 		levers[lever_index].IsRender = true;

@@ -6,6 +6,7 @@ using TMPro;
 using Malee;
 using DG.Tweening;
 using EscapeSystem;
+using StageExtension;
 using System;
 
 public class Stage03 : BaseGameManager {

@@ -5,6 +5,7 @@ using UnityEngine.UI;
 using TMPro;
 using Malee;
 using EscapeSystem;
+using StageExtension;
 using System;
 
 public class Stage04 : BaseGameManager {

@@ -143,11 +143,13 @@ public class StageBehavior : MonoBehaviour {
 		for (int i = 0; i < bgs.Count; i++) {
 			bgs[i].GetComponent<IBackGround>().BgUpShow(bgtag);
 		}
+		yumekichi.BgUpShow();
 	}
 	private void OnBgClose(string bgtag) {
 		for (int i = 0; i < bgs.Count; i++) {
 			bgs[i].GetComponent<IBackGround>().BgUpClose(bgtag);
 		}
+		yumekichi.BgUpClose();
 	}
 
 	private void HandleOnBgMoveFinish(string value) {

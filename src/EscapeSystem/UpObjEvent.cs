@@ -1,0 +1,7 @@
+namespace EscapeSystem{
+	/// <summary>
+	/// UP画面のタップできるオブジェクト(動きはBgObjEventと同じ)
+	/// </summary>
+	public class UpObjEvent : BgObjEvent {
+	}
+}

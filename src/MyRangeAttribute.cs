@@ -1,0 +1,12 @@
+using UnityEngine;
+
+//インスペクターの範囲指定
+public class MyRangeAttribute : PropertyAttribute {
+	public readonly float min;
+	public readonly float max;
+
+	public MyRangeAttribute(float min, float max) {
+		this.min = min;
+		this.max = max;
+	}
+}

@@ -1,0 +1,4 @@
+namespace StageExtension{
+	[System.Serializable]
+	public class SpriteList : Malee.ReorderableArray<UnityEngine.Sprite> {}
+}

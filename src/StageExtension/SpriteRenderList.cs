@@ -1,0 +1,4 @@
+namespace StageExtension{
+	[System.Serializable]
+	public class SpriteRenderList : Malee.ReorderableArray<UnityEngine.SpriteRenderer> {}
+}

@@ -1,0 +1,4 @@
+namespace StageExtension{
+	[System.Serializable]
+	public class UpObjEventList : Malee.ReorderableArray<EscapeSystem.UpObjEvent> {}
+}

@@ -1,0 +1,7 @@
+// Stand-in for TextMeshPro's TextMeshProUGUI (only its enabled state is kept).
+using UnityEngine;
+
+namespace TMPro {
+	public class TextMeshProUGUI : MonoBehaviour {
+	}
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the app anew (engine, PlayerPrefs in a file of its own) and plays through the player's commands.
+/// </summary>
+public abstract class GameTest {
+	static bool registered;
+
+	protected GameTest() {
+		PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "escape_test_prefs.txt");
+		File.Delete(PlayerPrefs.FilePath);
+		Engine.Out = null;
+		Engine.Reset();
+		if(!registered) {
+			Player.Register();
+			registered = true;
+		}
+	}
+
+	// opens a scene as the player does and runs it until it waits for the person
+	protected void Load(string scene) {
+		SceneManager.LoadScene(scene);
+		Engine.RunUntilIdle();
+	}
+
+	// the person's commands, each followed by the frames the player runs; the game must throw nothing
+	protected void Do(params string[] lines) {
+		foreach(string line in lines) {
+			Player.Execute(line);
+			Engine.RunUntilIdle();
+			Assert.DoesNotContain(Engine.Lines, l => l.StartsWith("error:") || l.StartsWith("unknown:") || l.StartsWith("bad argument:"));
+		}
+	}
+
+	protected static bool Printed(string text) => Engine.Lines.Any(l => l.Contains(text));
+
+	protected static string Scene => SceneManager.GetActiveScene().name;
+
+	protected static T Root<T>() where T : class => Player.Root as T;
+}
