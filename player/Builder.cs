@@ -49,7 +49,7 @@ static class Builder {
 	static void Fill(object holder, Type type, GameObject owner, string path, int depth) {
 		for(Type b = type; b != null && b != typeof(MonoBehaviour) && b != typeof(object); b = b.BaseType) {
 			foreach(FieldInfo f in b.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-				if(!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
+				if(!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) continue;
 				object v = f.GetValue(holder);
 				string p = path == "" ? f.Name : path + "." + f.Name;
 				if(v is null || v is IList l && l.Count == 0) {
@@ -112,7 +112,7 @@ static class Builder {
 
 	// a [Serializable] plain class of the game or the stand-ins
 	static bool Plain(Type t) =>
-		t.IsClass && (t.Attributes & TypeAttributes.Serializable) != 0 && !typeof(Delegate).IsAssignableFrom(t) && !typeof(Object).IsAssignableFrom(t)
+		t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && !typeof(Object).IsAssignableFrom(t)
 		&& (t.Assembly == typeof(Stage01).Assembly || t.Assembly == typeof(GameObject).Assembly)
 		&& Elem(t) == null && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null;
 
