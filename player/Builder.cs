@@ -33,6 +33,9 @@ static class Builder {
 		go.SetActive(false);
 		go.transform.SetParent(parent, false);
 		Component c = go.AddComponent(type);
+		foreach(Type x in Table.Extras(type.Name)) {
+			if(go.GetComponent(x) == null) go.AddComponent(x);
+		}
 		FillObject(go, type.Name, 1);
 		go.SetActive(true);
 		return c;

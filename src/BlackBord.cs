@@ -1,22 +1,10 @@
-using System.Collections.Generic;
 using UnityEngine;
 
-//アプリ全体のフラグ (起動中だけ)
-public static class BlackBord {
-	static Dictionary<string, bool> flags = new Dictionary<string, bool>();
-
+//アプリ全体のフラグ
+public class BlackBord : Flags<BlackBord> {
 	//アプリ起動時 (Engine.Resetの後も)
 	[RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
 	static void Init() {
-		flags.Clear();
-	}
-
-	public static bool GetBool(string key) {
-		bool value;
-		return flags.TryGetValue(key, out value) && value;
-	}
-
-	public static void SetBool(string key, bool value) {
-		flags[key] = value;
+		AllDelete();
 	}
 }
