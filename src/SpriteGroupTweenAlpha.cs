@@ -20,6 +20,7 @@ public class SpriteGroupTweenAlpha : MonoBehaviour {
 	UnityEvent onfinish = new UnityEvent();
 
 	public void Play(){
+		Debug.LogFormat("tween {0}", name);
 		StartCoroutine(IPlay());
 	}
 
