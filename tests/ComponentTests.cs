@@ -1,15 +1,8 @@
-using System.Reflection;
 using StageExtension;
 using UnityEngine;
 
 // Locks, the rooms' parts that reset as their close-up closes, the ningu drag, and the small UI parts.
 public class ComponentTests : GameTest {
-	static T F<T>(object o, string name) {
-		for(Type t = o.GetType(); ; t = t.BaseType) {
-			if(t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) is FieldInfo f) return (T)f.GetValue(o);
-		}
-	}
-
 	static T Placed<T>() where T : Component => Root<MonoBehaviour>().GetComponentInChildren<T>();
 
 	CountLock Lock(string buttontype, string inputtype, List<List<int>> got) {

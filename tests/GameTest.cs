@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -40,4 +41,11 @@ public abstract class GameTest {
 	protected static string Scene => SceneManager.GetActiveScene().name;
 
 	protected static T Root<T>() where T : class => Player.Root as T;
+
+	// a serialized field as the scene holds it (private, or on a base class)
+	protected static T F<T>(object o, string name) {
+		for(Type t = o.GetType(); ; t = t.BaseType) {
+			if(t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly) is FieldInfo f) return (T)f.GetValue(o);
+		}
+	}
 }

@@ -1,4 +1,3 @@
-using System.Reflection;
 using EscapeSystem;
 using UnityEngine;
 using UnityEngine.Events;
@@ -78,7 +77,7 @@ public class InputTests : GameTest {
 		Swipe sw = Root<MonoBehaviour>().GetComponentInChildren<Swipe>();
 		var log = new List<string>();
 		foreach(string d in new[] { "up", "down", "left", "right" }) {
-			var e = (UnityEvent)typeof(Swipe).GetField("swipe_" + d, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sw);
+			var e = F<UnityEvent>(sw, "swipe_" + d);
 			e.AddListener(() => log.Add(d));
 		}
 		// out of the collider (exit), within it (release), too short

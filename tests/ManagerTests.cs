@@ -1,4 +1,3 @@
-using System.Reflection;
 using UI;
 using UnityEngine;
 using UnityEngine.Events;
@@ -6,13 +5,6 @@ using UnityEngine.UI;
 
 // the stage manager and its parts, through Stage01
 public class ManagerTests : GameTest {
-	static T F<T>(object o, string name) {
-		for(Type t = o.GetType(); t != null; t = t.BaseType) {
-			if(t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly) is FieldInfo f) return (T)f.GetValue(o);
-		}
-		return default;
-	}
-
 	Stage01 S => Root<Stage01>();
 	UIBottombar Bar => S.GetToolBar.Bottombar;
 

@@ -1,13 +1,9 @@
-using System.Reflection;
 using UI;
 using UnityEngine;
 using UnityEngine.UI;
 
 // The sound volume panel and its per-slider variant, the chara switch and its button in the stage UI.
 public class SettingsTests : GameTest {
-	static T F<T>(object o, string name) =>
-		(T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-
 	[Fact]
 	public void VolumesSavedByContentsLoadedByPanelSavedOnHide() {
 		Load("Home");

@@ -22,7 +22,7 @@ public class Stage01Tests : GameTest {
 		Do("GetTextWindow.OnClose", "StageBehavior.OnBgUpShow 自室のドアロック", "doorlock.OnButton 1", "doorlock.OnButton 1");
 		Player.Execute("doorlock.OnButton 1");
 		Engine.Frame();
-		var err = (BgObjEvent)typeof(Stage01).GetField("doorlock_err", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Root<Stage01>());
+		var err = F<BgObjEvent>(Root<Stage01>(), "doorlock_err");
 		Assert.True(err.IsActive);
 		Assert.True(Printed("違うみたいだ。"));
 		Engine.RunUntilIdle();

@@ -1,4 +1,3 @@
-using System.Reflection;
 using StageExtension;
 using UI;
 using UnityEngine;
@@ -24,7 +23,7 @@ public class Stage02Tests : GameTest {
 		Load("Stage02");
 		var s = Root<Stage02>();
 		var pclock = s.GetComponentInChildren<UIInputUGUI>(true);
-		var memorys = (BgObjEventList)typeof(Stage02).GetField("memorys", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(s);
+		var memorys = F<BgObjEventList>(s, "memorys");
 		Do("GetTextWindow.OnClose", "OnGetMemoryCard", "GetTextWindow.OnClose", "GetUpScreen.Close", "GetItem.OnSlot 0", "OnPC_MemoryCard", "GetTextWindow.OnClose");
 		foreach(string end in new[] { "pclock.OnInput up", "pclock.OnClose" }) {
 			Assert.True(pclock.IsActive && memorys[1].IsRender);
