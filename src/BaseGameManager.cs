@@ -160,13 +160,9 @@ public class BaseGameManager : MonoBehaviour {
 	bool IsRoom(string bgtag, int index) {
 		if (rooms == null) {
 			rooms = new Dictionary<string, string[]>();
-			TextAsset text = Resources.Load<TextAsset>("rooms");
-			if (text != null) {
-				foreach (string line in text.text.Split('\n')) {
-					string[] cols = line.TrimEnd('\r').Split('\t');
-					if (cols.Length >= 4) {
-						rooms[cols[0]] = cols;
-					}
+			foreach (string[] cols in PublicMethod.LoadTable("rooms")) {
+				if (cols.Length >= 4) {
+					rooms[cols[0]] = cols;
 				}
 			}
 		}

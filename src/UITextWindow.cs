@@ -56,13 +56,9 @@ public class UITextWindow : MonoBehaviour {
 	static string GetLine(string level, string calltag) {
 		if (lines == null) {
 			lines = new Dictionary<string, string>();
-			TextAsset text = Resources.Load<TextAsset>("dialogue");
-			if (text != null) {
-				foreach (string line in text.text.Split('\n')) {
-					string[] cols = line.TrimEnd('\r').Split('\t');
-					if (cols.Length >= 3) {
-						lines[cols[0] + "\t" + cols[1]] = cols[2];
-					}
+			foreach (string[] cols in PublicMethod.LoadTable("dialogue")) {
+				if (cols.Length >= 3) {
+					lines[cols[0] + "\t" + cols[1]] = cols[2];
 				}
 			}
 		}

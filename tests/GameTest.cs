@@ -36,6 +36,9 @@ public abstract class GameTest {
 		}
 	}
 
+	// one command per key, e.g. Keys("laserlock.OnButtonTap", 4, 8)
+	protected static string[] Keys(string method, params int[] keys) => keys.Select(k => method + " " + k).ToArray();
+
 	protected static bool Printed(string text) => Engine.Lines.Any(l => l.Contains(text));
 
 	protected static string Scene => SceneManager.GetActiveScene().name;

@@ -1,8 +1,6 @@
 using UnityEngine;
 
 public class Stage05Tests : GameTest {
-	static string[] Remote(params int[] keys) => keys.Select(k => "remoconlock.OnButtonTap " + k).ToArray();
-
 	[Fact]
 	public void PlaysThroughToStage06() {
 		Load("Stage05");
@@ -12,7 +10,7 @@ public class Stage05Tests : GameTest {
 			"GetToolBar.Bottombar.back.OnClick", "OnUseCable", "GetItem.OnSlot 0", "OnUseCable", "GetTextWindow.OnClose",
 			"StageBehavior.OnBgUpShow 廊下のパネル", "GetItem.OnSlot 0", "OnUseSmartGlass", "GetTextWindow.OnClose", "GetToolBar.Bottombar.back.OnClick",
 			"OnYumekichiFoot", "OnGetSmartRemocon", "GetTextWindow.OnClose", "GetItem.OnSlot 1", "GetItem.OnSlot 1", "StageBehavior.OnItemUpShow リモコン画面");
-		Do(Remote(4, 3, 5, 1));
+		Do(Keys("remoconlock.OnButtonTap", 4, 3, 5, 1));
 		Do("GetUpScreen.Close", "GetToolBar.Bottombar.back.OnClick", "GetToolBar.Bottombar.back.OnClick", "GetToolBar.Bottombar.LeftArrow.OnClick",
 			"GetItem.OnSlot 1", "OnUseRemocon");
 		Assert.All(new[] { "翻訳チップをスマートグラスにはめた！", "通信機械の画面がついた！", "文字が読めるようになった！", "label: ゆめきちの足",
@@ -25,7 +23,7 @@ public class Stage05Tests : GameTest {
 	public void WrongRemoteCodeShowsErrorAndClearsEntry() {
 		Load("Stage05");
 		Do("GetTextWindow.OnClose", "OnGetSmartRemocon", "GetTextWindow.OnClose", "StageBehavior.OnItemUpShow リモコン画面");
-		Do(Remote(1, 2, 3));
+		Do(Keys("remoconlock.OnButtonTap", 1, 2, 3));
 		Player.Execute("remoconlock.OnButtonTap 4");
 		Player.Execute("remocon_ng.IsActive");
 		Assert.Equal("remocon_ng.IsActive = true", Engine.Lines[^1]);
@@ -34,9 +32,9 @@ public class Stage05Tests : GameTest {
 		Do("remocon_ng.IsActive", "GetTextWindow.OnClose");
 		Assert.Equal("remocon_ng.IsActive = false", Engine.Lines[^2]);
 		// a part entry is dropped when the remote's screen closes
-		Do(Remote(4, 3));
+		Do(Keys("remoconlock.OnButtonTap", 4, 3));
 		Do("GetUpScreen.Close", "StageBehavior.OnItemUpShow リモコン画面");
-		Do(Remote(4, 3, 5, 1));
+		Do(Keys("remoconlock.OnButtonTap", 4, 3, 5, 1));
 		Assert.True(Printed("sound: panel_succes"));
 	}
 }

@@ -1,8 +1,6 @@
 using UnityEngine;
 
 public class Stage06Tests : GameTest {
-	static string[] Laser(params int[] keys) => keys.Select(k => "laserlock.OnButtonTap " + k).ToArray();
-
 	[Fact]
 	public void PlaysThroughToStage07() {
 		Load("Stage06");
@@ -18,7 +16,7 @@ public class Stage06Tests : GameTest {
 		Do("OnGetSuit", "GetTextWindow.OnClose", "HatchAnimaFinish", "GetTextWindow.OnClose", "GetTextWindow.OnClose", "GetTextWindow.OnClose",
 			"Bg06TweenFinish", "ShaftTweenFinish", "GetTextWindow.OnClose", "GetToolBar.Bottombar.back.OnClick", "GetTextWindow.OnClose",
 			"GetItem.OnSlot 1", "OnAnalyzer", "GetTextWindow.OnClose", "StageBehavior.OnBg07Move", "OnLaserLock");
-		Do(Laser(4, 8, 9, 5, 6, 7, 11));
+		Do(Keys("laserlock.OnButtonTap", 4, 8, 9, 5, 6, 7, 11));
 		Do("GetTextWindow.OnClose", "OnDoor");
 		Assert.All(new[] { "メインシャフトが降りていく！", "通路のメインシャフトが降りています", "地球の映像が映った", "レーザーが消えた！", "animation: door st6_open" },
 			t => Assert.True(Printed(t), t));
@@ -30,7 +28,7 @@ public class Stage06Tests : GameTest {
 	public void WrongLaserCodeShowsErrorAndClearsEntry() {
 		Load("Stage06");
 		Do("GetTextWindow.OnClose", "OnLaserLock");
-		Do(Laser(1, 2, 3, 4, 5, 6));
+		Do(Keys("laserlock.OnButtonTap", 1, 2, 3, 4, 5, 6));
 		Player.Execute("laserlock.OnButtonTap 7");
 		Player.Execute("laserlock_states[1].activeSelf");
 		Assert.Equal("laserlock_states[1].activeSelf = true", Engine.Lines[^1]);
@@ -38,7 +36,7 @@ public class Stage06Tests : GameTest {
 		Engine.RunUntilIdle();
 		Do("laserlock_states[1].activeSelf", "GetTextWindow.OnClose");
 		Assert.Equal("laserlock_states[1].activeSelf = false", Engine.Lines[^2]);
-		Do(Laser(4, 8, 9, 5, 6, 7, 11));
+		Do(Keys("laserlock.OnButtonTap", 4, 8, 9, 5, 6, 7, 11));
 		Assert.True(Printed("レーザーが消えた！"));
 	}
 }
