@@ -38,7 +38,6 @@ public class AudioController {
 	}
 
 	public static void SetGlobalVolume(float volume) { global = volume; }
-	public static float GetGlobalVolume() => global;
 	public static void SetCategoryVolume(string name, float volume) { categories[name] = volume; }
 	public static float GetCategoryVolume(string name) => categories.TryGetValue(name, out float v) ? v : 1f;
 }
