@@ -95,6 +95,7 @@ public static class Player {
 		Holder(ref o, ref t, name);
 		MemberInfo m = Member(t, name);
 		if(m == null) { Unknown(path); return; }
+		if(idx.Count == 0 && m is PropertyInfo p && p.GetSetMethod(true) == null) { Engine.Print("bad argument: " + path + " is read-only"); return; }
 		Type mt = m is FieldInfo f ? f.FieldType : ((PropertyInfo)m).PropertyType;
 		IList list = null;
 		if(idx.Count > 0) {

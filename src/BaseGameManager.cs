@@ -58,6 +58,8 @@ public class BaseGameManager : MonoBehaviour {
 	public bool IsBgUp { get { return bgobj.IsUp; } }
 
 	IEnumerator Start() {
+		//フラグはステージ1回のプレイのもの
+		Session.AllDelete();
 		yield return IInit();
 
 		//フェードの操作権があったら返してフェード終了を待つ
@@ -214,10 +216,9 @@ public class BaseGameManager : MonoBehaviour {
 	}
 	#endregion
 
-	//ステージの残り物(アイテム、フラグ)を消す
+	//ステージの残り物(アイテム)を消す
 	public IEnumerator IDustClean() {
 		item.AllDelete();
-		Session.AllDelete();
 		yield return null;
 	}
 }

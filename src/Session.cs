@@ -1,10 +1,3 @@
-using UnityEngine;
-
-//プレイ中のフラグ
+//プレイ中のフラグ (ステージの開始で消す)
 public class Session : Flags<Session> {
-	//アプリ起動時 (Engine.Resetの後も)
-	[RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
-	static void Init() {
-		AllDelete();
-	}
 }

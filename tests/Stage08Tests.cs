@@ -33,7 +33,6 @@ public class Stage08Tests : GameTest {
 	[Fact]
 	public void PanelEntryEndsWithTypedWordOrEmptyOnClose() {
 		foreach(string word in new[] { "せいこう", "成功" }) {
-			Session.AllDelete();
 			Engine.Lines.Clear();
 			Load("Stage08");
 			Do("GetTextWindow.OnClose", "OnPanel", "panellock.OnClose");
@@ -42,5 +41,16 @@ public class Stage08Tests : GameTest {
 			Do("GetTextWindow.OnClose", "OnPanel", "panellock.OnInput " + word);
 			Assert.True(Session.GetBool("st8_panel_ok"));
 		}
+	}
+
+	// a flag left by an earlier play does not carry into a new start: the entry opens again
+	[Fact]
+	public void SecondPlayOpensThePanelEntryAgain() {
+		Load("Stage08");
+		Do("GetTextWindow.OnClose", "OnPanel", "panellock.OnInput セイコウ");
+		Assert.True(Session.GetBool("st8_panel_ok"));
+		Load("Stage08");
+		Do("GetTextWindow.OnClose", "OnPanel");
+		Assert.True(Root<Stage08>().GetComponentInChildren<UIInputUGUI>(true).IsActive);
 	}
 }

@@ -4,7 +4,7 @@ using System;
 using UnityEngine;
 
 public static class AdUtility {
-	public static bool IsAd = true;
+	public static bool IsAd => true;
 }
 
 public class AdManager {
