@@ -335,13 +335,13 @@ public class InputEventTrigger : MonoBehaviour {
 				//Rayを飛ばして衝突したオブジェクトのtransformが引数touchedTransformになる
 				if (touch.phase == TouchPhase.Began) {
 					//ボタンを押した時
-					ButtonDown(ray.transform , touch.position);
+					ButtonDown(ray.transform , point);
 				}else if (touch.phase == TouchPhase.Moved) {
 					//ドラッグを始めた時
 					ButtonMove(ray.transform);
 				}else if (touch.phase == TouchPhase.Ended) {
 					//ボタンを離したとき
-					ButtonUp(ray.transform , touch.position);
+					ButtonUp(ray.transform , point);
 				}else if (touch.phase == TouchPhase.Stationary) {
 					//ボタンを押し続けている時
 					ButtonStay();
@@ -441,6 +441,7 @@ public class InputEventTrigger : MonoBehaviour {
 		TapEffect(TapEffectTiming.Release,touchpos);
 
 		//Dragされたインスタンスを終了
+		ButtonMoved();
 		pre_dragevent = null;
 
 		//タップされたインスタンスを終了

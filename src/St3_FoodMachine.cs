@@ -93,11 +93,11 @@ public class St3_FoodMachine : MonoBehaviour
 			lever_index = 3;
 		} //el
 
-		// Returns without clearing istap, so a dropped swipe still blocks OnLever until a later
-		// release succeeds.
+		// A dropped swipe clears istap, so the next touch starts a new swipe.
 		if(lever_index == -1)
 		{
 			lever_index = last;
+			istap = false;
 			return;
 		} //if
 

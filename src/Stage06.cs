@@ -312,8 +312,7 @@ public class Stage06 : BaseGameManager {
 	public void OnSuitCase() {
 
 		if( !suitlock.IsAnswer ) {
-			// A string is passed here as a background tag, not a coroutine call.
-			stagebehavior.OnBgUpShow("ISuitCaseOpen()");
+			stagebehavior.OnBgUpShow("船外準備室のスーツケース");
 		} else {
 			EventLock(true, true);
 			StartCoroutine( ISuitCaseOpen() );

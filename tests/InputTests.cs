@@ -40,8 +40,14 @@ public class InputTests : GameTest {
 		Engine.Frame();
 		Input.ClearTouch();
 		Do("touch 20 20 20.3 20", "touch 30 30");
-		Assert.Equal(new[] { "down", "stay", "down", "move", "up" }, r.Log);
 		Assert.Equal(new Vector3(30, 30, 0), InputEventTrigger.BgTapPoint);
+		// a held touch after a drag reaches the object again
+		Input.SetTouch(new Vector2(20, 20), TouchPhase.Began);
+		Engine.Frame();
+		Input.SetTouch(new Vector2(20, 20), TouchPhase.Stationary);
+		Engine.Frame();
+		Input.ClearTouch();
+		Assert.Equal(new[] { "down", "stay", "down", "move", "moved", "up", "down", "stay" }, r.Log);
 	}
 
 	[Fact]
@@ -59,12 +65,13 @@ public class InputTests : GameTest {
 	[Fact]
 	public void TapEffectComesFromThePool() {
 		Stage();
-		Do("InputEventTrigger.tapeffectactive = ON", "InputEventTrigger.tapeffecttiming = Release", "touch 20 20");
+		// the effect stands at the touch's world point, not its screen point
+		Do("GetCameraCon.GetBgCamera.transform.position = 10,0", "InputEventTrigger.tapeffectactive = ON", "InputEventTrigger.tapeffecttiming = Down", "touch 10 20");
 		Transform pool = ObjectPool.Instance.transform;
 		Assert.Equal(1, pool.childCount);
 		Assert.Equal(new Vector3(20, 20, 0), pool.GetChild(0).position);
 		pool.GetChild(0).gameObject.SetActive(false);
-		Do("touch 20.4 20");
+		Do("touch 10.4 20");
 		Assert.Equal(1, pool.childCount);
 		Assert.True(pool.GetChild(0).gameObject.activeSelf);
 		Assert.Equal(20.4f, pool.GetChild(0).position.x, 3);

@@ -46,7 +46,7 @@ public class Stage03Tests : GameTest {
 		Load("Stage03");
 		Do("GetTextWindow.OnClose", "StageBehavior.OnBgUpShow 食堂のフードマシンのレバー",
 			"touch 100 100", "foodmachine.OnLever", "touch 300 300", "foodmachine.OnLeverRelease",	// dropped
-			"foodmachine.OnLever 3",
+			"touch 500 100", "foodmachine.OnLever", "touch 300 100", "foodmachine.OnLeverRelease",	// ← 3, from its own start
 			"touch 100 100", "foodmachine.OnLever", "touch 300 100", "foodmachine.OnLeverRelease",	// → 1
 			"foodmachine.OnLever 1", "foodmachine.OnLever 3", "foodmachine.OnOK");
 		Assert.True(Printed("sound: autoarm"));

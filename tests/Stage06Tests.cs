@@ -7,6 +7,7 @@ public class Stage06Tests : GameTest {
 		Do("GetTextWindow.OnClose", "GetToolBar.Bottombar.back.OnClick", "OnGetSpeaker", "GetTextWindow.OnClose", "GetUpScreen.Close",
 			"StageBehavior.OnBgUpShow 食堂のスピーカー", "GetItem.OnSlot 0", "OnUseSpeaker", "GetToolBar.Bottombar.back.OnClick",
 			"OnGetMemo", "GetTextWindow.OnClose", "OnMemo", "GetUpScreen.Close", "StageBehavior.OnBg07Move", "OnSuitCase");
+		Assert.True(Printed("label: 船外準備室のスーツケース"));	// the lock's close-up
 		// the suitcase's dials to 3021
 		Do("suitlock.OnButtonKey 0", "suitlock.OnButtonKey 0", "suitlock.OnButtonKey 0", "suitlock.OnButtonKey 2", "suitlock.OnButtonKey 2");
 		Assert.False(Printed("autodoor-open1"));
