@@ -34,19 +34,18 @@ public class InputTests : GameTest {
 	[Fact]
 	public void TouchReachesTheObjectUnderIt() {
 		Rec r = Stage();
-		Input.SetTouch(new Vector2(20, 20), TouchPhase.Began);
-		Engine.Frame();
-		Input.SetTouch(new Vector2(20, 20), TouchPhase.Stationary);
-		Engine.Frame();
-		Input.ClearTouch();
+		// a touch held on the object (down, then stay)
+		void Hold() {
+			Input.SetTouch(new Vector2(20, 20), TouchPhase.Began);
+			Engine.Frame();
+			Input.SetTouch(new Vector2(20, 20), TouchPhase.Stationary);
+			Engine.Frame();
+			Input.ClearTouch();
+		}
+		Hold();
 		Do("touch 20 20 20.3 20", "touch 30 30");
 		Assert.Equal(new Vector3(30, 30, 0), InputEventTrigger.BgTapPoint);
-		// a held touch after a drag reaches the object again
-		Input.SetTouch(new Vector2(20, 20), TouchPhase.Began);
-		Engine.Frame();
-		Input.SetTouch(new Vector2(20, 20), TouchPhase.Stationary);
-		Engine.Frame();
-		Input.ClearTouch();
+		Hold();	// after a drag it reaches the object again
 		Assert.Equal(new[] { "down", "stay", "down", "move", "moved", "up", "down", "stay" }, r.Log);
 	}
 
