@@ -189,7 +189,7 @@ public class Ending : MonoBehaviour {
 		}
 		// Blocks a second navigation until the scene changes.
 		istap = true;
-		StartCoroutine(OnButton("Home"));
+		StartCoroutine(IOnButton("Home"));
 	}
 
 	public void OnSelect(){
@@ -197,7 +197,7 @@ public class Ending : MonoBehaviour {
 			return;
 		}
 		istap = true;
-		StartCoroutine(OnButton("Select"));
+		StartCoroutine(IOnButton("Select"));
 	}
 
 	public void OnMail(){
@@ -214,7 +214,7 @@ public class Ending : MonoBehaviour {
 	/// The ienumerator parameter is never used. Waits for the button sound length, or 0 if nothing
 	/// played, before the fade.
 	/// </summary>
-	IEnumerator OnButton(string scenename , System.Collections.IEnumerator ienumerator = null){
+	IEnumerator IOnButton(string scenename , System.Collections.IEnumerator ienumerator = null){
 		//オーディオストップ
 		AudioController.StopMusic(0.5f);
 		//ボタン音

@@ -114,10 +114,10 @@ public class InputEventTrigger : MonoBehaviour {
 			&& tapprefab != null)
 		{
 			//プールから有効なゲームオブジェクト
-			Transform tmp = (ObjectPool.GetGameObject(tapprefab)).transform;
+			Transform effect = ObjectPool.GetGameObject(tapprefab).transform;
 			// Keeps the pooled object's own depth and moves it only in x and y.
-			tappoint.z = tmp.position.z;
-			tmp.position = tappoint;
+			tappoint.z = effect.position.z;
+			effect.position = tappoint;
 		}
 	}
 
@@ -243,7 +243,7 @@ public class InputEventTrigger : MonoBehaviour {
 	/// <summary>
 	/// デバックタップの２D判定
 	/// </summary>
-	void MouseTap2D(Vector2 point , LayerMask hitedlayer){
+	void MouseTap2D(Vector2 point , LayerMask targetlayers){
 		//OverlapPointはオブジェクトにタップしているかを始点でチェックしている 
 		Collider2D col = Physics2D.OverlapPoint(point);
 		//始点がCollider2Dに引っかかっている
@@ -257,7 +257,7 @@ public class InputEventTrigger : MonoBehaviour {
 			//指定したＬａｙｅｒマスクに属しているならば、
 			int flag = (1 << other.layer);
 			// One bit per layer: layer 5 gives flag 32, which is checked against the mask value.
-			if(hitedlayer.value.HasFlag(flag) || (IsEvent && eventlayers.value.HasFlag(flag))){
+			if(targetlayers.value.HasFlag(flag) || (IsEvent && eventlayers.value.HasFlag(flag))){
 				//Rayを飛ばして衝突したオブジェクトのtransformが引数touchedTransformになる
 				if(UnityEngine.Input.GetMouseButtonDown(0)){
 					//ボタンを押した時
@@ -318,7 +318,7 @@ public class InputEventTrigger : MonoBehaviour {
 	/// <summary>
 	/// 入力時の２D判定
 	/// </summary>
-	void DeviceTap2D(Vector3 point,Touch touch , LayerMask hitedlayer){
+	void DeviceTap2D(Vector3 point,Touch touch , LayerMask targetlayers){
 		//オブジェクトのColliderをタップしているかを原点でチェックしている
 		Collider2D col = Physics2D.OverlapPoint(point);
 		//原点がCollider2Dに引っかかっている
@@ -331,7 +331,7 @@ public class InputEventTrigger : MonoBehaviour {
 			int flag = (1 << other.layer);
 			// Event layers are allowed even outside the given mask while IsEvent is true, the same
 			// rule as the mouse path.
-			if(hitedlayer.value.HasFlag(flag) || (IsEvent && eventlayers.value.HasFlag(flag))){
+			if(targetlayers.value.HasFlag(flag) || (IsEvent && eventlayers.value.HasFlag(flag))){
 				//Rayを飛ばして衝突したオブジェクトのtransformが引数touchedTransformになる
 				if (touch.phase == TouchPhase.Began) {
 					//ボタンを押した時
@@ -399,22 +399,22 @@ public class InputEventTrigger : MonoBehaviour {
 		TapEffect(TapEffectTiming.Down , touchpos);
 
 		//イベントクラスがあったら
-		IObjEvent tmp = other.gameObject.GetComponent<IObjEvent>();
+		IObjEvent objevent = other.gameObject.GetComponent<IObjEvent>();
 		// Set before the IsButtonDown check, so ButtonStay can reach an object whose ButtonDown is
 		// turned off.
-		if(tmp != null){
+		if(objevent != null){
 			//始めに触ったものにする
-			pre_downevent = tmp;
+			pre_downevent = objevent;
 			//このオブジェクトのButtonDownを実行するか
-			if(tmp.IsButtonDown){
+			if(objevent.IsButtonDown){
 				//フレームを跨いだ2度押し判定しない場合はフラグを立てる
-				if(tmp.type == 0){
+				if(objevent.type == 0){
 					// Only type 0 objects latch; other types may take more than one down in the
 					// same frame.
 					istapdown = true;
 				}
 
-				tmp.ButtonDown();
+				objevent.ButtonDown();
 			}
 		}
 
@@ -448,17 +448,17 @@ public class InputEventTrigger : MonoBehaviour {
 		pre_downevent = null;
 
 		//イベントクラスがあったら
-		IObjEvent tmp = other.gameObject.GetComponent<IObjEvent>();
+		IObjEvent objevent = other.gameObject.GetComponent<IObjEvent>();
 		// Drag and down references are cleared before this check, even when the hit object has no
 		// handler.
-		if(tmp != null && tmp.IsButtonUp){
+		if(objevent != null && objevent.IsButtonUp){
 			//フレームを跨いだ2度押し判定しない場合はフラグを立てる
-			if(tmp.type == 0){
+			if(objevent.type == 0){
 				istapup = true;
 			}
 
 			//このオブジェクトのButtonUpを実行する
-			tmp.ButtonUp();
+			objevent.ButtonUp();
 		}
 
 		//フラグが立っていたら
@@ -478,20 +478,20 @@ public class InputEventTrigger : MonoBehaviour {
 
 	//ボタンをスワイプ中のイベント(引数はHitした物体)
 	void ButtonMove (Transform other){
-		IObjEvent tmp = other.gameObject.GetComponent<IObjEvent>();
+		IObjEvent objevent = other.gameObject.GetComponent<IObjEvent>();
 
-		if(tmp != null){
+		if(objevent != null){
 			//Dragされたインスタンスを保持する
 			if(pre_dragevent == null){
-				pre_dragevent = tmp;
-			}else if(pre_dragevent != tmp){
+				pre_dragevent = objevent;
+			}else if(pre_dragevent != objevent){
 				//新しいDragInstanceをセットする
 				pre_dragevent.ButtonMoved();
-				pre_dragevent = tmp;
+				pre_dragevent = objevent;
 			}
 			// Once set, ButtonStay goes to the dragged object until ButtonMoved clears the flag.
 			isdrag = true;
-			tmp.ButtonMove();
+			objevent.ButtonMove();
 		}
 	}
 

@@ -37,9 +37,9 @@ public class ItemManager : MonoBehaviour {
 	}
 
 	public void ItemUsed(params string[] uptags) {
-		string sel = SelectedItem;
+		string selectedtag = SelectedItem;
 		items.RemoveAll(i => System.Array.IndexOf(uptags, i.UpObjTag) >= 0);
-		selected = items.FindIndex(i => i.UpObjTag == sel);
+		selected = items.FindIndex(i => i.UpObjTag == selectedtag);
 		Refresh();
 	}
 

@@ -28,17 +28,17 @@ public class PrisonEffect : MonoBehaviour {
 		// Two-digit form pads single-digit IDs, so 7 becomes "07" and both character reads stay in
 		// range.
 		string sceneid = SceneMerge.GetActiveSceneID().ToString("d2");
-		int tmp1 = 0;
-		int tmp2 = 0;
-		// Index 1 is the ones digit and index 0 the tens digit; for "12" this gives tmp1 = 2 and
-		// tmp2 = 1.
-		int.TryParse(sceneid[1].ToString() , out tmp1);
-		int.TryParse(sceneid[0].ToString() , out tmp2);
+		int ones = 0;
+		int tens = 0;
+		// Index 1 is the ones digit and index 0 the tens digit; for "12" this gives ones = 2 and
+		// tens = 1.
+		int.TryParse(sceneid[1].ToString() , out ones);
+		int.TryParse(sceneid[0].ToString() , out tens);
 
 		//一の位
-		stageid[0].sprite = numbers[tmp1];
+		stageid[0].sprite = numbers[ones];
 		//十の位
-		stageid[1].sprite = numbers[tmp2];
+		stageid[1].sprite = numbers[tens];
 
 	}
 

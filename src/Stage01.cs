@@ -71,7 +71,7 @@ public class Stage01 : BaseGameManager
 		OnBgCloseEvent += OnBgClose;
 
 		stagebehavior.Events.Add("ゆめきち", OnYumekichi);
-		radiolock.OnCheck += RadioLockChechk;
+		radiolock.OnCheck += RadioLockCheck;
 		// Skips the play while the static is already sounding, so repeated dial turns never stack
 		// copies.
 		radiolock.OnSound += new Action(() =>
@@ -82,7 +82,7 @@ public class Stage01 : BaseGameManager
 			}
 		});
 
-		doorlock.OnCheck += DoorLockChechk;
+		doorlock.OnCheck += DoorLockCheck;
 		doorlock.OnError += () =>
 		{
 			doorlock_err.IsActive = false;
@@ -256,7 +256,7 @@ public class Stage01 : BaseGameManager
 	/// The session key st1_doorlock holds whether the radio dial is solved, despite its name;
 	/// dialogue and the Yumekichi body checks read it.
 	/// </summary>
-	void RadioLockChechk(List<int> values)
+	void RadioLockCheck(List<int> values)
 	{
 		//ラジオロックをタップした
 		if(!Session.GetBool("st1_radio_tap"))
@@ -341,7 +341,7 @@ public class Stage01 : BaseGameManager
 		EventLock(false, true);
 	} //func
 
-	void DoorLockChechk(List<int> values)
+	void DoorLockCheck(List<int> values)
 	{
 		if(GetTextWindow.IsActive)
 			GetTextWindow.OnClose_NoSound();

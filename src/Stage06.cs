@@ -128,7 +128,7 @@ public class Stage06 : BaseGameManager {
 		OnBgCloseEvent += (bgtag) => OnBgClose(bgtag);
 
 		stagebehavior.Events.Add("ゆめきち", OnYumekichi);
-		suitlock.OnCheck += SuitLockChekc;
+		suitlock.OnCheck += SuitLockCheck;
 
 		laserlock.OnCheck += LaserLockCheck;
 
@@ -319,7 +319,7 @@ public class Stage06 : BaseGameManager {
 		}
 	}
 
-	void SuitLockChekc( string values ) {
+	void SuitLockCheck( string values ) {
 
 		// Any other value is ignored without feedback, so the lock simply stays open for more
 		// input.

@@ -187,8 +187,8 @@ public class StageBehavior : MonoBehaviour {
 		if (AudioController.IsPlaying("btn_move")) {
 			AudioController.Stop("btn_move");
 		}
-		AudioObject audioclip = AudioController.Play("btn_move");
-		float cliplength = audioclip != null ? audioclip.clipLength : 0.25f;
+		AudioObject audio = AudioController.Play("btn_move");
+		float cliplength = audio != null ? audio.clipLength : 0.25f;
 		yield return CameraFade.Trans(cliplength/2f, 0f, movecolor, () => {
 			BgShow(leveltag, stagetag);
 			if (fadeevent != null) {
@@ -331,11 +331,11 @@ public class StageBehavior : MonoBehaviour {
 	/// assigned here, so the volume is only applied if bgm is set.
 	/// </summary>
 	private void BGMVolume() {
-		string leveltag = GetBg.GetBgTag;
+		string bgtag = GetBg.GetBgTag;
 		float volume = 1f;
-		if (leveltag == "居間") {
+		if (bgtag == "居間") {
 			volume = 0.6f;
-		} else if (leveltag == "トンネル") {
+		} else if (bgtag == "トンネル") {
 			volume = 0.4f;
 		}
 		if (bgm != null) {
