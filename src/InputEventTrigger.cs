@@ -209,9 +209,8 @@ public class InputEventTrigger : MonoBehaviour {
 	/// </summary>
 	void DeviceTapUp(){
 		//上部スクリーンがアクティブでなかったらリターン
-		bool upcheck = upcamera.IsActive;
 		//上部スクリーンに被さるものがある場合
-		if(!upcheck || manager.GetUpScreen.IsColl){return;}
+		if(!upcamera.IsActive || manager.GetUpScreen.IsColl){return;}
 
 		//Inputの登録数
 		int inputcount = UnityEngine.Input.touches.Length;
@@ -287,9 +286,8 @@ public class InputEventTrigger : MonoBehaviour {
 		//Physics.Raycastでタップに反応したオブジェクト
 		RaycastHit hit;
 		Ray ray = upcamera.ScreenPointToRay(point);
-		bool hitcheck = Physics.Raycast(ray,out hit, Mathf.Infinity);
 		//Rayが衝突しているかどうか
-		if(hitcheck){
+		if(Physics.Raycast(ray,out hit, Mathf.Infinity)){
 			//指定したＬａｙｅｒマスクに属しているならば、
 			GameObject other = hit.transform.gameObject;
 			int flag = (1 << other.layer);
@@ -362,9 +360,8 @@ public class InputEventTrigger : MonoBehaviour {
 	void DeviceTap3D(Touch touch){
 		RaycastHit hit;
 		Ray ray = upcamera.ScreenPointToRay(touch.position);
-		bool hitcheck = Physics.Raycast(ray, out hit, Mathf.Infinity);
 		//Rayが衝突しているかどうか
-		if(hitcheck){
+		if(Physics.Raycast(ray, out hit, Mathf.Infinity)){
 			//指定したＬａｙｅｒマスクに属しているなら
 			GameObject other = hit.transform.gameObject;
 			int flag = (1 << other.layer);

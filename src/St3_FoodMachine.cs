@@ -11,7 +11,7 @@ using UI;
 public class St3_FoodMachine : MonoBehaviour
 {
 	//入力値の確認
-	public System.Action<System.Collections.Generic.List<int>> OnCheck;
+	public System.Action<List<int>> OnCheck;
 
 	[SerializeField, Malee.Reorderable]
 	StageExtension.BgObjEventList levers;

@@ -74,13 +74,13 @@ public class Stage01 : BaseGameManager
 		radiolock.OnCheck += RadioLockCheck;
 		// Skips the play while the static is already sounding, so repeated dial turns never stack
 		// copies.
-		radiolock.OnSound += new Action(() =>
+		radiolock.OnSound += () =>
 		{
 			if(!AudioController.IsPlaying("jammer1"))
 			{
 				AudioController.Play("jammer1");
 			}
-		});
+		};
 
 		doorlock.OnCheck += DoorLockCheck;
 		doorlock.OnError += () =>

@@ -466,8 +466,7 @@ public class Stage06 : BaseGameManager {
 
 		EventLock(true, true);
 
-		AudioObject audio = null;
-		audio = AudioController.Play("electric_shock1");
+		AudioObject audio = AudioController.Play("electric_shock1");
 		// Each sound waits for its own clip length plus 0.5 s, so the sounds play in order without
 		// overlapping.
 		yield return CoroutineCommon.Wait(audio.clipLength + 0.5f);

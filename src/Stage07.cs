@@ -69,7 +69,11 @@ public class Stage07 : BaseGameManager {
     private StageExtension.BgObjEventList leftpc_btns;
     [SerializeField]
     private GameObject leftpc_error;
-    private List<int> leftpc_answer;
+    /// <summary>
+    /// The code is stored zero-based, so subtracting 1 from each button number gives [0, 2, 0, 3,
+    /// 1]. LeftPCCheck compares the entered values against this list in order.
+    /// </summary>
+    private List<int> leftpc_answer = new List<int>() { 1 - 1, 3 - 1, 1 - 1, 4 - 1, 2 - 1 };
 
     // 重力逆転
     [SerializeField]
@@ -84,20 +88,6 @@ public class Stage07 : BaseGameManager {
     private StageExtension.GameObjectList laserguns;
     [SerializeField]
     private Animator shaftdoor_anima;
-
-    /// <summary>
-    /// The code is stored zero-based, so subtracting 1 from each button number gives [0, 2, 0, 3,
-    /// 1]. LeftPCCheck compares the entered values against this list in order.
-    /// </summary>
-    public Stage07() {
-        List<int> list = new List<int>();
-        list.Add(1 - 1);
-        list.Add(3 - 1);
-        list.Add(1 - 1);
-        list.Add(4 - 1);
-        list.Add(2 - 1);
-        this.leftpc_answer = list;
-    }
 
     /// <summary>
     /// Sets up the stage. The StageBehavior must be found and initialised before any handler below
@@ -345,11 +335,9 @@ public class Stage07 : BaseGameManager {
         // 電動ドライバー使用時
         if(GetItem.SelectedItem == "ドライバー") {
             // 角設置をタップしたとき
-            bool isuse = false;
-
             // 挿入可能な条件は
             // インデックスが1以下かつ逆回転のドライバー使用時
-            isuse = (index <= 1 && this.drivers[1].IsRender);
+            bool isuse = (index <= 1 && this.drivers[1].IsRender);
             // インデックスが2以上かつ正回転のドライバー使用時
             isuse |= (index >= 2 && this.drivers[0].IsRender);
 
@@ -481,7 +469,7 @@ public class Stage07 : BaseGameManager {
         // follows the side: index 1 gives texture 01, any other index gives 02 and plays the
         // one-time line.
         for(int i = 0; i < this.keybords.Count; i++) {
-            this.keybords[i].IsActive = (i == index) ? false : true;
+            this.keybords[i].IsActive = i != index;
         }
 
         #region 追加場所シリーズ

@@ -44,7 +44,10 @@ public class Stage08 : BaseGameManager {
     // 電子ロック
     [SerializeField]
     private UIInputUGUI panellock = null;
-    private List<string> panellock_answer;
+    /// <summary>
+    /// Any of the three spellings is accepted. Each must match the entry exactly.
+    /// </summary>
+    private List<string> panellock_answer = new List<string>() { "セイコウ", "せいこう", "成功" };
 
     // ソーラーパネル角度
     [SerializeField, Reorderable]
@@ -53,17 +56,6 @@ public class Stage08 : BaseGameManager {
     private StageExtension.SpriteRenderList solarpanels = null;
     [SerializeField]
     private SpriteGroupTweenAlpha lines = null;
-
-    /// <summary>
-    /// Any of the three spellings is accepted. Each must match the entry exactly.
-    /// </summary>
-    public Stage08() {
-        List<string> list = new List<string>();
-        list.Add("セイコウ");
-        list.Add("せいこう");
-        list.Add("成功");
-        this.panellock_answer = list;
-    }
 
     protected override IEnumerator IInit() {
         #region 初期化系

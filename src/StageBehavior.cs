@@ -72,8 +72,7 @@ public class StageBehavior : MonoBehaviour {
 		// Every entry in bgs must carry an IBackGround, otherwise GetComponent returns null and
 		// Init throws.
 		for (int i = 0; i < bgs.Count; i++) {
-			IBackGround bg = bgs[i].GetComponent<IBackGround>();
-			bg.Init();
+			bgs[i].GetComponent<IBackGround>().Init();
 		}
 		yumekichi.Init();
 	}
@@ -214,8 +213,7 @@ public class StageBehavior : MonoBehaviour {
 	}
 	private string GetLocationName(string stagetag) {
 		//戻れる部屋。
-		string locationname = stagetag;
-		return locationname;
+		return stagetag;
 	}
 	/// <summary>
 	/// The location label and arrows are refreshed before the manager's moved event, so listeners
@@ -293,9 +291,7 @@ public class StageBehavior : MonoBehaviour {
 	}
 
 	public void InputFailed() {
-		string calltag = "入力_失敗";
-		calltag = PublicMethod.StringBuild(calltag);
-		manager.TextWindowShow("共通", calltag);
+		manager.TextWindowShow("共通", "入力_失敗");
 	}
 
 	public void OnSerif_Stage(string calltag) {

@@ -12,7 +12,6 @@ public class Swipe : MonoBehaviour {
 	private Vector3 end_pos;
 	private Vector3 direction;
 	private bool limiter;
-	private Vector3 dir_zero = new Vector3(0, 0, 0);
 	[SerializeField]
 	private UnityEvent swipe_start;
 	[SerializeField]
@@ -83,8 +82,8 @@ public class Swipe : MonoBehaviour {
 	}
 
 	private void Reset() {
-		start_pos = dir_zero;
-		end_pos = dir_zero;
-		direction = dir_zero;
+		start_pos = Vector3.zero;
+		end_pos = Vector3.zero;
+		direction = Vector3.zero;
 	}
 }

@@ -10,8 +10,7 @@ public class ObjReferenceGroup : MonoBehaviour {
 	public T GetInstance<T>(){
 		// Returns null if no component of type T sits on this same GameObject; children are not
 		// searched.
-		T t = gameObject.GetComponent<T>();
-		return t;
+		return gameObject.GetComponent<T>();
 	}
 
 
