@@ -22,7 +22,7 @@ public static class CameraFade {
 
 	static int count;
 
-	//アプリ起動時 (Engine.Resetの後も): 黒で隠れている
+	//アプリ起動時: 黒で隠れている
 	[RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
 	static void Init() {
 		IsFadeLock = false;

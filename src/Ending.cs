@@ -102,8 +102,7 @@ public class Ending : MonoBehaviour {
 	IEnumerator IEDStart(){
 		yield return ITextShow(1 , "ed1");
 
-		// The callback swaps backgrounds mid-transition; its number arguments go to
-		// CameraFade.Trans.
+		// The callback swaps backgrounds while the screen is covered.
 		yield return CameraFade.Trans(2 , 1 , ()=>{
 			bgs[0].SetActive(false);bgs[1].SetActive(true);
 			earth_camera.Play();
@@ -144,7 +143,7 @@ public class Ending : MonoBehaviour {
 
 		//Animatorで動かすと値が0に戻るため、直書きします
 		float starttime = Time.timeSinceLevelLoad;
-		// Linear fade over 1 second from level-load time; at 0.5 seconds alpha is 0.5, and the
+		// Linear fade over 1 second from now; at 0.5 seconds alpha is 0.5, and the
 		// loop ends once more than 1 second has passed.
 		float diff = Time.timeSinceLevelLoad - starttime;
 		float interval = 1;
@@ -155,7 +154,7 @@ public class Ending : MonoBehaviour {
 			yield return null;
 			diff = Time.timeSinceLevelLoad - starttime;
 		}
-		// An extra frame after the loop; alpha is never set to exactly 0 here.
+		// An extra frame after the loop; alpha may not reach exactly 0 here.
 		yield return null;
 		//ゲームのGUIを表示する
 		gui.gameObject.SetActive(true);

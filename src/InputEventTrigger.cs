@@ -68,6 +68,7 @@ public class InputEventTrigger : MonoBehaviour {
 	/// </summary>
 	bool istapdown;
 	bool istapup;
+	//ドラッグ中 (ButtonMovedまで)
 	bool isdrag;
 
 

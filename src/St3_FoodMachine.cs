@@ -19,12 +19,8 @@ public class St3_FoodMachine : MonoBehaviour
 	BoxCollider2D lever_coll;
 
 	//lever_index : -1：なし, 0：↑, 1：→, 2：↓, 3：←
-	//入力されたlevel_indexの一時保持
+	//入力されたlever_indexの一時保持
 	int lever_index;
-	/// <summary>
-	/// A discarded swipe keeps the last valid lever_index, since Update and Init index levers with
-	/// it.
-	/// </summary>
 	Vector3 leverpoint;
 	float starttime;
 	bool istap;
@@ -40,7 +36,7 @@ public class St3_FoodMachine : MonoBehaviour
 	public void Init()
 	{
 		// Hides the last lit arrow and re-enables swipes; called by Update 0.5 seconds after each
-		// input.
+		// input, and by Stage03 on reset.
 		levers[lever_index].IsRender = false;
 		starttime = 0;
 		istap = false;
@@ -73,6 +69,8 @@ public class St3_FoodMachine : MonoBehaviour
 		// none and are dropped.
 		Vector3 dir = Vector3.Normalize(InputEventTrigger.BgTapPoint - leverpoint);
 
+		// A discarded swipe keeps the last valid lever_index, since Update and Init index levers with
+		// it.
 		int last = lever_index;
 		lever_index = -1;
 
@@ -128,7 +126,7 @@ public class St3_FoodMachine : MonoBehaviour
 	{
 		if(IsAnswer) return;
 
-		// The arrow shows for 0.5 seconds; the pressed OK image then shows for 0.5 seconds before
+		// The arrow shows for 0.5 seconds; the pressed OK image shows for 0.5 seconds after OK before
 		// reverting.
 		if(levers[lever_index].IsRender && istap)
 		{

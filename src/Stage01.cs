@@ -326,8 +326,7 @@ public class Stage01 : BaseGameManager
 
 	IEnumerator IYumekichiRadioSucces()
 	{
-		// Set before the wait so further dial checks during the sequence already see the lock as
-		// solved.
+		// Set before the wait so the dial ignores further presses during the sequence.
 		radiolock.IsAnswer = true;
 		yield return CoroutineCommon.Wait(0.5f);
 		GetUpScreen.AllClose(false);

@@ -304,8 +304,7 @@ public class Stage03 : BaseGameManager {
     }
 
     IEnumerator IYumekichiHeadOpen() {
-        // This flag is set before the remote is consumed, so later taps on Yumekichi can reopen
-        // the head without the item.
+        // This flag lets later taps on Yumekichi reopen the head without the item.
         Session.SetBool("st3_remocon", true);
         GetItem.ItemUsed("リモコン");
         GetUpScreen.AllClose();

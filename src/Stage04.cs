@@ -385,7 +385,7 @@ public class Stage04 : BaseGameManager {
     /// ロックの答えチェック
     /// </summary>
     void PanelLockCheck(List<int> values) {
-        // Any open text window is closed first so that a fresh "不正解" message can appear.
+        // Any open text window is closed (without sound) on every key press.
         if (GetTextWindow.IsActive) {
             GetTextWindow.OnClose_NoSound();
         }

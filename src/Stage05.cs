@@ -241,8 +241,8 @@ public class Stage05 : BaseGameManager
 
 
         /// <summary>
-        /// Does nothing until the panel has been read; the first tap opens the foot with an
-        /// animation and later taps only show the close-up.
+        /// Does nothing until the panel has been read; the first tap shows the close-up and swaps
+        /// the foot to its open state, and later taps only show the close-up.
         /// </summary>
         public void OnYumekichiFoot()
         {
@@ -345,7 +345,7 @@ public class Stage05 : BaseGameManager
         public void OnUseSmartGlass()
         {
             // Needs the chip already in the glasses, the panel powered, and the glasses selected;
-            // without the glasses, tapping a powered panel only says it can't be read.
+            // otherwise, tapping a powered panel only says it can't be read.
             if (smartglass_chips[1].IsRender && panel_screens[0].IsActive && GetItem.SelectedItem == "スマートグラス")
             {
                 GetItem.ItemUsedToFrame("スマートグラス");
@@ -508,7 +508,7 @@ public class Stage05 : BaseGameManager
         }
 
         /// <summary>
-        /// The remote only responds on the corridor background; the item is spent before the door
+        /// The remote only responds on the 通路 background; the item is spent before the door
         /// scene.
         /// </summary>
         public void OnUseRemocon()

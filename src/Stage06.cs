@@ -10,7 +10,7 @@ using AdExtension;
 
 /// <summary>
 /// Drives this stage's scripted flow; progress flags kept in Session ("st7_engine_repair",
-/// "st7_shaft_ok") carry state between scenes.
+/// "st7_shaft_ok") carry state between rooms during one play of the stage.
 /// </summary>
 public class Stage06 : BaseGameManager {
 
@@ -224,7 +224,7 @@ public class Stage06 : BaseGameManager {
 
 	void OnBgClose( string bgtag ) {
 
-		// Hides the error display if the lock is left unsolved while the one-second reset is still
+		// Hides the error display if the lock is left unsolved while its one-second hide is still
 		// pending.
 		if( bgtag == "レーザーロック" && !laserlock.IsAnswer ) {
 			laserlock_states[1].SetActive(false);

@@ -147,8 +147,8 @@ public class Stage07 : BaseGameManager {
 
     // フェードイン終了
     protected override IEnumerator IFadeEnd() {
-        // Locks the toolbar before the base fade-end and the opening dialogue, so nothing can be
-        // tapped until the last line of this method.
+        // Locks the toolbar before the base fade-end and the opening dialogue, so its bars can't be
+        // used until the last line of this method.
         this.EventLock(ToolBarType.All);
 
         // 基底クラスのフェードイン終了処理
@@ -451,8 +451,7 @@ public class Stage07 : BaseGameManager {
 
         // キーボード消去、非表示
         this.item.keybord.IsRender = true;
-        // The keyboard close-up stays rendered but loses its collider, so it can only be taken
-        // once.
+        // The keyboard close-up is rendered but loses its collider, so it can only be taken once.
         this.item.keybord.IsColl = false;
 
         // アイテムゲット

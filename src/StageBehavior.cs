@@ -217,7 +217,8 @@ public class StageBehavior : MonoBehaviour {
 	}
 	/// <summary>
 	/// The location label and arrows are refreshed before the manager's moved event, so listeners
-	/// see the new room's state. Any open zoom views are closed, and the bottom bar is hidden.
+	/// see the new room's state. Open zoom views are closed and the bottom bar gets the room's
+	/// buttons back.
 	/// </summary>
 	public void BgShow(string leveltag, string stagetag) {
 		manager.BgMove(leveltag, stagetag);
@@ -323,8 +324,8 @@ public class StageBehavior : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Quieter music in 居間 (0.6) and トンネル (0.4), full volume elsewhere. The bgm field is never
-	/// assigned here, so the volume is only applied if bgm is set.
+	/// Quieter music in 居間 (0.6) and トンネル (0.4), full volume elsewhere. Nothing assigns the bgm
+	/// field, so this has no effect.
 	/// </summary>
 	private void BGMVolume() {
 		string bgtag = GetBg.GetBgTag;
